@@ -100,9 +100,11 @@ namespace PELTELOR.ElreVia.StandIn
 				return;
 			}
 			this._bHasSelection = true;
-			if (this.CaretUpdated != null)
+			// The text box tells of a new selection before its length is set, so the caret update
+			// follows once the selection is complete.
+			if (this.CaretUpdated != null && this.IsHandleCreated)
 			{
-				this.CaretUpdated(this, this._textBox.SelectionStart);
+				this.BeginInvoke((Action)(() => this.CaretUpdated(this, this._textBox.SelectionStart)));
 			}
 		}
 
@@ -159,7 +161,7 @@ namespace PELTELOR.ElreVia.StandIn
 		public void GetSelection(out long nPosition, out int nLength)
 		{
 			nPosition = this._bHasSelection ? this._nBase + this._textBox.SelectionStart : -1;
-			nLength = this._bHasSelection ? this._textBox.SelectionLength : 0;
+			nLength = this._bHasSelection ? this._textBox.SelectedText.Length : 0;
 		}
 
 		public int ComparePositions(long nPosition1, long nPosition2)
@@ -191,7 +193,7 @@ namespace PELTELOR.ElreVia.StandIn
 		{
 			this._bInternalChange = true;
 			int nStart = this._textBox.SelectionStart;
-			int nLength = this._textBox.SelectionLength;
+			int nLength = this._textBox.SelectedText.Length;
 			this._textBox.SelectAll();
 			this._textBox.SelectionBackColor = this._textBox.BackColor;
 			foreach (SourceRange range in this.Marks)
