@@ -185,7 +185,7 @@ namespace PELTELOR.ElreVia.StandIn
 		}
 
 		/// <summary>
-		/// The marked ranges, highlighted in the text.
+		/// The marked ranges, shown in another colour (the text box under Mono draws no back colour).
 		/// </summary>
 		public IEnumerable<SourceRange> Marks { get { return this._marks.Select(mark => mark.Item2); } }
 
@@ -195,11 +195,11 @@ namespace PELTELOR.ElreVia.StandIn
 			int nStart = this._textBox.SelectionStart;
 			int nLength = this._textBox.SelectedText.Length;
 			this._textBox.SelectAll();
-			this._textBox.SelectionBackColor = this._textBox.BackColor;
+			this._textBox.SelectionColor = this._textBox.ForeColor;
 			foreach (SourceRange range in this.Marks)
 			{
 				this._textBox.Select((int)(range.Position - this._nBase), range.Length);
-				this._textBox.SelectionBackColor = Color.Yellow;
+				this._textBox.SelectionColor = Color.OrangeRed;
 			}
 			this._textBox.Select(nStart, nLength);
 			this._bInternalChange = false;
