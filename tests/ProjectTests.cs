@@ -34,8 +34,9 @@ public class ProjectTests
 		Assert.Equal(TestHost.DECLARATION, editor.InterfaceEditorView.Control.Text);
 		Assert.Equal("FB_Motor.Start", editor.Caption);
 		Assert.Equal("FB_Motor.Start\r\noffline", editor.Description);
-		Assert.Equal("Reset", TestHost.Open(reset, false).Caption);
-		Assert.Equal("METHOD Reset", TestHost.Open(reset, false).InterfaceEditorView.Control.Text);
+		MethodEditor resetEditor = TestHost.Open(reset, false);
+		Assert.Equal("Reset", resetEditor.Caption);
+		Assert.Equal("METHOD Reset", resetEditor.InterfaceEditorView.Control.Text);
 		Assert.Equal("METHOD ABSTRACT Stop", TestHost.Open(stop, false).InterfaceEditorView.Control.Text);
 	}
 
