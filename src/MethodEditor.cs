@@ -950,9 +950,9 @@ namespace PELTELOR.ElreVia.MethodEditor
 					return true;
 				}
 				// For the implementation pane, the generic call goes to its Editor rather than to
-				// the view. That Editor may be this composite, which was already tried through the
-				// view path.
-				if (this._implementationEditorView.Editor is IGenericInterfaceExtensionProvider && 
+				// the view. That Editor may be this composite, which is skipped so that the call
+				// does not come back here.
+				if (this._implementationEditorView.Editor != this && this._implementationEditorView.Editor is IGenericInterfaceExtensionProvider && 
 					((IGenericInterfaceExtensionProvider)this._implementationEditorView.Editor).IsFunctionAvailable("UndoableReplace"))
 				{
 					XmlDocument inDoc = new XmlDocument();

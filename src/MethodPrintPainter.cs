@@ -36,7 +36,7 @@ namespace PELTELOR.ElreVia.MethodEditor
 		private IPrintPainterEx _implementationPrintPainter;
 		private bool _bHasImplementation;
 		private bool _bInterfacePrinted;
-		private readonly Font _font = new Font(FontFamily.GenericSansSerif, 12);
+		private static readonly Font _font = new Font(FontFamily.GenericSansSerif, 12);
 
 		#region IPrintPainterEx Members
 

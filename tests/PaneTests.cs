@@ -161,6 +161,9 @@ public class PaneTests
 		if (bWithImplementation)
 		{
 			Assert.StartsWith("nTurns := nSpeed", editor.ImplementationEditorView.Control.Text);
+			MethodEditor unreplaceable = new MethodEditor();
+			unreplaceable.Initialize(new UnprintablePane(unreplaceable));
+			Assert.False(unreplaceable.UndoableReplace(IMPL, 4, "nTurns"));
 		}
 		Assert.Equal("Output", editor.CallFunction("Other", input).DocumentElement.Name);
 		Assert.True(editor.IsFunctionAvailable("UndoableReplace"));
@@ -273,13 +276,14 @@ public class PaneTests
 	}
 
 	/// <summary>
-	/// An implementation pane that cannot print.
+	/// An implementation pane that can neither print nor replace, and whose editor is the method editor.
 	/// </summary>
 	private class UnprintablePane : IEditorView
 	{
+		private readonly MethodEditor _owner;
 		private readonly TextEditorView _pane;
-		public UnprintablePane(MethodEditor owner) { this._pane = TextEditorView.CreateImplementationPane(owner); }
-		public IEditor Editor => this._pane;
+		public UnprintablePane(MethodEditor owner) { this._owner = owner; this._pane = TextEditorView.CreateImplementationPane(owner); }
+		public IEditor Editor => this._owner;
 		public Control Control => this._pane;
 		public Icon LargeIcon => null;
 		public Icon SmallIcon => null;
