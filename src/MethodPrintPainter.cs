@@ -98,16 +98,16 @@ namespace PELTELOR.ElreVia.MethodEditor
 				}
 				// Shrinks this page's rectangle by the used height so the implementation is drawn
 				// below the declaration rather than over it.
-				Rectangle pageRect1 = ctx.ThisPageRect;
-				pageRect1.Y += nConsumedHeight;
-				pageRect1.Height -= nConsumedHeight;
-				ctx.ThisPageRect = pageRect1;
+				Rectangle pageRect = ctx.ThisPageRect;
+				pageRect.Y += nConsumedHeight;
+				pageRect.Height -= nConsumedHeight;
+				ctx.ThisPageRect = pageRect;
 				
-				int nConsumedHeightInterface;
+				int nConsumedHeightImplementation;
 				// With _bInterfacePrinted now set, this recursion enters the implementation branch
 				// only, so it recurses just once.
-				bool bResult = PrintPage(ctx, out nConsumedHeightInterface);
-				nConsumedHeight += nConsumedHeightInterface;
+				bool bResult = PrintPage(ctx, out nConsumedHeightImplementation);
+				nConsumedHeight += nConsumedHeightImplementation;
 				return bResult;
 			}
 			
