@@ -441,17 +441,17 @@ namespace PELTELOR.ElreVia.MethodEditor
 				Debug.Assert(metaObject != null);
 				IPOUMethodObject pouMethodObject = metaObject.Object as IPOUMethodObject;
 				Debug.Assert(pouMethodObject != null);
-				bool t1Comment = pouMethodObject.Implementation.GetPositionText(nPosition1) != null;
-				bool t2Comment = pouMethodObject.Implementation.GetPositionText(nPosition2) != null;
-				if (t1Comment)
+				bool bPosition1InImplementation = pouMethodObject.Implementation.GetPositionText(nPosition1) != null;
+				bool bPosition2InImplementation = pouMethodObject.Implementation.GetPositionText(nPosition2) != null;
+				if (bPosition1InImplementation)
 				{
-					if (t2Comment)
+					if (bPosition2InImplementation)
 					{
 						return this._implementationEditorView.ComparePositions(nPosition1, nPosition2);
 					}
 					return 1;
 				}
-				if(t2Comment)
+				if(bPosition2InImplementation)
 				{
 					return -1;
 				}
