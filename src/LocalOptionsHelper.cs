@@ -40,8 +40,7 @@ namespace PELTELOR.ElreVia.MethodEditor
 				return;
 			}
 			
-			IOptionKey localEditorOptionsKey = OptionKey;
-			IOptionKey methodEditorKey = localEditorOptionsKey.CreateSubKey(persistenceGuid.ToString());
+			IOptionKey methodEditorKey = OptionKey.CreateSubKey(persistenceGuid.ToString());
 
 			methodEditorKey[PANEL1_MINIMIZED] = splitContainer.Panel1Minimized;
 			methodEditorKey[PANEL2_MINIMIZED] = splitContainer.Panel2Minimized;
@@ -83,8 +82,7 @@ namespace PELTELOR.ElreVia.MethodEditor
 				}
 				if(methodEditorKey.HasValue(SPLIT_POSITION, typeof(int)))
 				{
-					int nSplit = (int)methodEditorKey[SPLIT_POSITION];
-					splitContainer.SplitterDistance = nSplit;
+					splitContainer.SplitterDistance = (int)methodEditorKey[SPLIT_POSITION];
 					return;
 				}
 			}
